@@ -74,6 +74,7 @@ namespace FuelUpCalnolio
             this.butSpisok.TabIndex = 2;
             this.butSpisok.Text = "Список заказов";
             this.butSpisok.UseVisualStyleBackColor = true;
+            this.butSpisok.Click += new System.EventHandler(this.butSpisok_Click);
             // 
             // butNastr
             // 
@@ -83,6 +84,7 @@ namespace FuelUpCalnolio
             this.butNastr.TabIndex = 3;
             this.butNastr.Text = "Настройки";
             this.butNastr.UseVisualStyleBackColor = true;
+            this.butNastr.Click += new System.EventHandler(this.butNastr_Click);
             // 
             // butHand
             // 

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
+using Newtonsoft.Json;
 
 namespace FuelUpCalnolio
 {
@@ -54,7 +55,37 @@ namespace FuelUpCalnolio
             g_Work.stop = true;
         }
 
+        //Список заказов за сегодня из сервиса, по страницам
+        private void butSpisok_Click(object sender, EventArgs e)
+        {
+            string sdate = DateTime.Today.ToString("dd.MM.yyyy HH:mm:ss");
+            string edate = DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss");
+            lbzakaz.Items.Clear();
+            RootObject ro;
+            int page = 0;
+            do
+            {
+                string otvet;
+                g_Work.post_zapros("/api/orders/report", String.Format("sdate={0}&edate={1}&page={2}",
+                    Uri.EscapeDataString(sdate), Uri.EscapeDataString(edate), page), "application/x-www-form-urlencoded", true, out otvet);
+                ro = JsonConvert.DeserializeObject<RootObject>(otvet);
+                // Пустой ответ: ошибка уже выведена в журнал
+                if (ro == null) return;
+                if (ro.items != null)
+                    foreach (Item it in ro.items)
+                        lbzakaz.Items.Add(String.Format("{0}; ТРК = {1}; {2}; {3} л.; {4} руб.; {5}",
+                            it.id, it.columnId, it.fuelId, it.litreCompleted ?? it.litre, it.sum, it.status));
+                page++;
+            } while (ro.isNextPage);
+        }
+
         #endregion
+
+        //Настройки в том же g_Base, который читает обмен
+        private void butNastr_Click(object sender, EventArgs e)
+        {
+            using (frmNastr f = new frmNastr(g_Base)) f.ShowDialog(this);
+        }
 
         private void notifyIcon1_DoubleClick(object sender, EventArgs e)
         {

@@ -480,12 +480,11 @@ namespace FuelUpCalnolio
             err = 0;
             string pth = g_Base.PathASU + "\\TRK.txt";
             string[] ST = new string[0];
+            AZSconf.StationExtendedId = g_Base.StationExtendedId;
             if (g_Base.net_type == 0)
             {
                 
                 if (!File.Exists(pth)) return false;
-
-                AZSconf.StationExtendedId = g_Base.StationExtendedId;
 
                 try
                 {
@@ -686,8 +685,8 @@ namespace FuelUpCalnolio
                             vivod(String.Format(" FillingOver {0}; {1}; {2}", D[0], D[1], D[2]));
                             // The file is archived only when the service call returns true;
                             // otherwise the next Fueling pass retries it. The name keeps its
-                            // leading backslash so that Path + FileName joins correctly.
-                            DelSaveFile(g_Base.PathASU, List_File[i].Remove(0,List_File[i].LastIndexOf("\\"))); 
+                            // leading directory separator so that Path + FileName joins correctly.
+                            DelSaveFile(g_Base.PathASU, List_File[i].Remove(0,List_File[i].LastIndexOf(Path.DirectorySeparatorChar))); 
                         }
                     }
                     else
@@ -696,7 +695,7 @@ namespace FuelUpCalnolio
                        id, "Налив не произошел!", "121", DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss")), false))
                         {
                             vivod(String.Format(" FillingOver {0}; {1}; {2}", D[0], D[1], D[2]));
-                            DelSaveFile(g_Base.PathASU, List_File[i].Remove(0, List_File[i].LastIndexOf("\\")));
+                            DelSaveFile(g_Base.PathASU, List_File[i].Remove(0, List_File[i].LastIndexOf(Path.DirectorySeparatorChar)));
                         }
                   
                     }
