@@ -141,8 +141,12 @@ namespace FuelUpCalnolio.Tests
             Pump(() => Svc.Prices.Count == 2);
             var price = Svc.NewOrder("1 a92 10 50.00");
             var busy = Svc.NewOrder("2 a92 10");
-            var other = Svc.NewOrder("1 a95 10");
-            other.status = "WaitingRefueling";
+            OrderService.Order other;
+            lock (Svc.Orders)
+            {
+                other = Svc.NewOrder("1 a95 10");
+                other.status = "WaitingRefueling";
+            }
             var empty = Svc.NewOrder("1 a95 10");
             Pump(() => File.Exists(asu + "/order_" + empty.id + ".txt"));
             File.WriteAllLines(asu + "/orderOk" + empty.id + ".txt", new[] { empty.id, "0", "1" }, W1251);
