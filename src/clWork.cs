@@ -139,7 +139,9 @@ namespace FuelUpCalnolio
                                 gt_price = AZSconf.json_price();
                                 vivod(gt_price);
                             }
+                            else gt_price = "";
                         }
+                        else gt_price = "";
                     }
                     #region заказ 
                     // Passing true makes get_zapros replace YaInfo with the deserialized response,
@@ -232,14 +234,14 @@ namespace FuelUpCalnolio
                                                 else
                                                 {
                                                     ok = false;
-                                                    str = "Отмена FuelUp accept";
+                                                    str = "Отмена FuelUp fueling";
                                                 }
 
 
                                             else
                                             {
                                                 ok = false;
-                                                str = "Отмена FuelUp fueling";
+                                                str = "Отмена FuelUp accept";
                                             }
 
 
@@ -251,7 +253,7 @@ namespace FuelUpCalnolio
                                         // was not "5".
                                         if (!ok)
                                         {
-                                            get_zapros(String.Format("/api/orders/canceled?orderId={0}&reason={1}&extendedOrderId={2}&extendedDate ={3}",
+                                            get_zapros(String.Format("/api/orders/canceled?orderId={0}&reason={1}&extendedOrderId={2}&extendedDate={3}",
                                                    od.id, str, "121", DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss")), false);
                                         }
                                         vivod("ok");
@@ -275,7 +277,7 @@ namespace FuelUpCalnolio
                                     // Every other status is cancelled with the test-mode reason.
                                     default:
                                         #region Отмена
-                                        get_zapros(String.Format("/api/orders/canceled?orderId={0}&reason={1}&extendedOrderId={2}&extendedDate ={3}",
+                                        get_zapros(String.Format("/api/orders/canceled?orderId={0}&reason={1}&extendedOrderId={2}&extendedDate={3}",
                                                     od.id, "Система в режиме тестирования!", "121", DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss")), false);
                                         break;
                                         #endregion
@@ -351,9 +353,9 @@ namespace FuelUpCalnolio
                 {
                     frm.txtInfo.Text = frm.txtInfo.Text + Environment.NewLine + str;
                     // Once the text passes 2000 characters, as many characters as the new message
-                    // holds are cut from the front. This keeps the box roughly bounded rather than
-                    // exactly at 2000.
-                    if (frm.txtInfo.Text.Length>2000) frm.txtInfo.Text = frm.txtInfo.Text.Remove(0, str.Length);
+                    // and its line break hold are cut from the front. This keeps the box roughly
+                    // bounded rather than exactly at 2000.
+                    if (frm.txtInfo.Text.Length>2000) frm.txtInfo.Text = frm.txtInfo.Text.Remove(0, str.Length + Environment.NewLine.Length);
                     frm.txtInfo.SelectionStart = frm.txtInfo.Text.Length - 1;
                     frm.txtInfo.ScrollToCaret();
                     LOG(str);
@@ -543,6 +545,12 @@ namespace FuelUpCalnolio
                     err = 2;
                     return false;
                 }
+                finally
+                {
+                    _listener.Close();
+                }
+                // Меньше трех строк: данные пришли не полностью, читаем на следующем проходе
+                if (ST.Length < 3) return false;
 
             }
 
@@ -679,7 +687,7 @@ namespace FuelUpCalnolio
                     // Zero or an unparsable volume cancels the order as not dispensed.
                     if (tp > 0)
                     {
-                        if (get_zapros(String.Format("/api/orders/completed?orderId={0}&litre={1}&extendedOrderId={2}&extendedDate ={3}", 
+                        if (get_zapros(String.Format("/api/orders/completed?orderId={0}&litre={1}&extendedOrderId={2}&extendedDate={3}", 
                             id, tp.ToString().Replace(",", "."),"121", DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss")) , false))
                         {
                             vivod(String.Format(" FillingOver {0}; {1}; {2}", D[0], D[1], D[2]));
@@ -691,7 +699,7 @@ namespace FuelUpCalnolio
                     }
                     else
                     {
-                        if (get_zapros(String.Format("/api/orders/canceled?orderId={0}&reason={1}&extendedOrderId={2}&extendedDate ={3}",
+                        if (get_zapros(String.Format("/api/orders/canceled?orderId={0}&reason={1}&extendedOrderId={2}&extendedDate={3}",
                        id, "Налив не произошел!", "121", DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss")), false))
                         {
                             vivod(String.Format(" FillingOver {0}; {1}; {2}", D[0], D[1], D[2]));
@@ -804,15 +812,15 @@ namespace FuelUpCalnolio
 
             try
             {
+                // The protocol set must be in place before GetRequestStream opens the connection.
+                // It is a process-wide setting.
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+
                 using (Stream stream = req.GetRequestStream())
                 {
                     stream.Write(postBytes, 0, postBytes.Length);
                     stream.Close();
                 }
-
-                // The protocol set must be in place before GetResponse opens the connection. It is
-                // a process-wide setting.
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
                 WebResponse resp = req.GetResponse();
                 if (resp == null)
@@ -847,6 +855,7 @@ namespace FuelUpCalnolio
             catch (Exception ex)
             {
                 vivod(ex.Message);
+                return false;
             }
      
             #endregion

@@ -67,9 +67,13 @@ namespace FuelUpCalnolio.Tests
             return f;
         }
 
+        static Exception Died;
+
+        // Исключение обмена валит тест, а не процесс
         internal static Thread Run(Form1 f)
         {
-            var t = new Thread(f.g_Work.work) { IsBackground = true };
+            Died = null;
+            var t = new Thread(() => { try { f.g_Work.work(); } catch (Exception e) { Died = e; } }) { IsBackground = true };
             t.Start();
             return t;
         }
@@ -79,6 +83,7 @@ namespace FuelUpCalnolio.Tests
             DateTime end = DateTime.Now.AddSeconds(30);
             while (!until())
             {
+                Assert.Null(Died);
                 Assert.True(DateTime.Now < end, "Не дождались");
                 Application.DoEvents();
                 Thread.Sleep(10);
@@ -110,7 +115,11 @@ namespace FuelUpCalnolio.Tests
         {
             string asu = NewStation(Lines);
             var f = NewForm(asu);
+            // Неверный токен: отправка не прошла и повторяется после исправления
+            f.g_Base.Token = "bad";
             Thread t = Run(f);
+            Pump(() => f.txtInfo.Text.Contains("401"));
+            f.g_Base.Token = "tok";
             Pump(() => Svc.Prices.Count == 2);
             Assert.Equal("00001", (string)Svc.Station["StationExtendedId"]);
             Assert.Equal(new[] { "a92", "a95" }, Svc.Station["Columns"]["1"]["Fuels"].ToObject<string[]>());
@@ -187,6 +196,8 @@ namespace FuelUpCalnolio.Tests
         public void SocketModeGetsStationLines()
         {
             string code = "";
+            int n = 0;
+            bool held = false;
             var l = new TcpListener(IPAddress.Loopback, 8008);
             l.Start();
             new Thread(() =>
@@ -196,15 +207,21 @@ namespace FuelUpCalnolio.Tests
                     {
                         var b = new byte[6];
                         code = Encoding.ASCII.GetString(b, 0, c.GetStream().Read(b, 0, 6));
-                        b = Encoding.Default.GetBytes(string.Join("\r\n", Lines));
+                        // Сначала только строка цен, затем все три
+                        b = Encoding.Default.GetBytes(n++ == 0 ? Lines[0] : string.Join("\r\n", Lines));
                         c.GetStream().Write(b, 0, b.Length);
+                        // Следующего клиента ждем, пока этот не закроет сокет
+                        DateTime w = DateTime.Now;
+                        try { c.GetStream().Read(b, 0, 1); } catch (IOException) { }
+                        if (DateTime.Now - w > TimeSpan.FromSeconds(2)) held = true;
                     }
             }) { IsBackground = true }.Start();
             var f = NewForm(NewStation(), 1);
             f.g_Base.KodKlient = 42;
             Thread t = Run(f);
-            Pump(() => Svc.Prices.Count == 2 && f.lBtrk.Items.Count == 2);
+            Pump(() => n > 2 && Svc.Prices.Count == 2 && f.lBtrk.Items.Count == 2);
             Assert.Equal("000042", code);
+            Assert.False(held, "Сокет АСУ не закрыт");
             Assert.Equal("00001", (string)Svc.Station["StationExtendedId"]);
             Assert.Equal(new[] { "5", "1" }, f.lBtrk.Items.Cast<string>());
             Assert.Equal(new[] { "a92  52.30", "a95  56,10" }, f.lBprice.Items.Cast<string>());
