@@ -588,11 +588,11 @@ namespace FuelUpCalnolio
 
               //Расшифровка колонок
             
-            string[] sost = ST[1].Split(sr, StringSplitOptions.RemoveEmptyEntries); 
-            if (sost.Length == 0) return false; 
-            AZSconf.Columns = new Columns[sost.Length];
+            string[] trk = ST[1].Split(sr, StringSplitOptions.RemoveEmptyEntries); 
+            if (trk.Length == 0) return false; 
+            AZSconf.Columns = new Columns[trk.Length];
             i = 0;
-            foreach (var one_column in sost)
+            foreach (var one_column in trk)
             {
                  
                 // A column entry is either "key=code,code,..." or just "key", which gives a column
@@ -608,26 +608,26 @@ namespace FuelUpCalnolio
                 }
                 else
                 {
-                    string[] terft = arz[1].Split(srk, StringSplitOptions.RemoveEmptyEntries); 
+                    string[] fuel_kods = arz[1].Split(srk, StringSplitOptions.RemoveEmptyEntries); 
                     AZSconf.Columns[i] = new Columns();
                     AZSconf.Columns[i].Key = arz[0];
-                    AZSconf.Columns[i].Fuels = new string[terft.Length ];
+                    AZSconf.Columns[i].Fuels = new string[fuel_kods.Length ];
                     // Fuel codes are mapped here without the empty-result check that prices get.
-                    for (int j = 0; j < terft.Length; j++) AZSconf.Columns[i].Fuels[j] = g_Base.FuelsID(terft[j]);
+                    for (int j = 0; j < fuel_kods.Length; j++) AZSconf.Columns[i].Fuels[j] = g_Base.FuelsID(fuel_kods[j]);
                 }
                 
                 i++;
             }
 
-            string[] SS = ST[2].Split(sr, StringSplitOptions.RemoveEmptyEntries); 
+            string[] sost = ST[2].Split(sr, StringSplitOptions.RemoveEmptyEntries); 
             // The state line must have exactly one entry per column. States are matched to columns
             // by position.
-            if (SS.Length != sost.Length) return false; 
+            if (sost.Length != trk.Length) return false; 
             i = 0;
-            foreach (var sosj in SS)
+            foreach (var one_sost in sost)
             {
                 
-                string[] arz1 = sosj.Split(si, StringSplitOptions.RemoveEmptyEntries); 
+                string[] arz1 = one_sost.Split(si, StringSplitOptions.RemoveEmptyEntries); 
                 if (arz1.Length < 2) return false; 
                 AZSconf.Columns[i].sost = arz1[1]; 
                 i++; 
