@@ -56,7 +56,7 @@ namespace FuelUpCalnolio
           
             // Keeps the "no station info" message to one showing, however many one-second retries
             // follow.
-            int msgEroor = 0;
+            int msgError = 0;
             string gt_price="";
 
             if (!Directory.Exists(g_Base.PathASU))
@@ -98,7 +98,7 @@ namespace FuelUpCalnolio
                         }
                     }
                 }
-                else if (msgEroor==0)
+                else if (msgError==0)
                 {
                     if (err == 1) 
                     { 
@@ -107,7 +107,7 @@ namespace FuelUpCalnolio
                         vivod("         Работа невозможна. Исправьте настройки!");
                         return;
                     }
-                    msgEroor = 1;
+                    msgError = 1;
                     vivod("Нет информации о АЗС. Запустите АСУ Нордис!");
                 }
                 Thread.Sleep(1000);                
@@ -891,16 +891,16 @@ namespace FuelUpCalnolio
                 { 
                     //Инфо в консоль 
                     StreamReader sr = new StreamReader(resp.GetResponseStream());
-                    string reptjson = sr.ReadToEnd().Trim();
+                    string otvet_json = sr.ReadToEnd().Trim();
                     sr.Close();
                     resp.Close();
 
                     // Replaces YaInfo entirely. An order list missing from the response leaves
                     // Orders null, which the caller checks for.
-                    this.YaInfo = JsonConvert.DeserializeObject<clYaInfo>(reptjson);
+                    this.YaInfo = JsonConvert.DeserializeObject<clYaInfo>(otvet_json);
 
                     if (YaInfo.Orders != null) 
-                        vivod("Ответ: " + reptjson);
+                        vivod("Ответ: " + otvet_json);
                 }
                 else
                 {
